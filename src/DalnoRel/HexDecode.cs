@@ -100,24 +100,25 @@ namespace DalnoRel
 		    uint data_round;
 		
 		    // This branch handles the tail, where a full chunk would run past the end of the
-		    // mirror. It does not advance current_read_address.
+		    // mirror. It sends what is left and moves current_read_address to the end.
 		    if((current_read_address + length) > (MCU_FLASH_SIZE -1))
 		    {
 			    Console.WriteLine("Warning: Flash End Reched");
 			    data_round = (current_read_address + MCU_FLASH_BASE_ADDRESS);
 		
-			    program_data[0] = (byte)((MCU_FLASH_SIZE + 1 - current_read_address) / 4);
+			    program_data[0] = (byte)((MCU_FLASH_SIZE - current_read_address) / 4);
 		
 			    program_data[1] =  (byte)(data_round);
 			    program_data[2] =  (byte)(data_round >> 8);
 			    program_data[3] =  (byte)(data_round >> 16);
 			    program_data[4] =  (byte)(data_round >> 24);
 
-                Array.Copy(memory_mirror, current_read_address, program_data, 5, (int) (MCU_FLASH_SIZE + 1 - current_read_address));
+                Array.Copy(memory_mirror, current_read_address, program_data, 5, (int) (MCU_FLASH_SIZE - current_read_address));
+			    current_read_address = MCU_FLASH_SIZE;
 			    // 114688 is 128 KB minus the 16 KB boot region, which is the size of the
 			    // application area. For example, an offset of 0x4000 + 57344 gives 50 %.
 			    Visual.pb_loadprogress.Value = (int) (((uint) (current_read_address - MCU_BOOT_REGION_SIZE) * (uint) 100) / (uint) 114688);
-			    return (byte)(((MCU_FLASH_SIZE + 1) - current_read_address) + 5);
+			    return (byte)(program_data[0] * 4 + 5);
 		    }
 		
 		    data_round = (current_read_address + MCU_FLASH_BASE_ADDRESS);
