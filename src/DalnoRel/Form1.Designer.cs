@@ -517,7 +517,7 @@ namespace DalnoRel
             this.Controls.Add(this.gb_bootloader);
             this.Name = "Form1";
             this.Text = "DalnoRel";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Shown += new System.EventHandler(this.Form1_Shown);
             this.gb_bootloader.ResumeLayout(false);
             this.gb_bootloader.PerformLayout();
             this.gb_application.ResumeLayout(false);

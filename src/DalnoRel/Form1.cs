@@ -24,10 +24,11 @@ namespace DalnoRel
         }
 
         /// <summary>
-        /// The window handle exists here, so the HID events that come back through BeginInvoke reach
-        /// the UI thread. Usb_Comm is joined last, since it brings the bus up.
+        /// The window is shown here, so its handle exists and InvokeRequired knows its thread (under
+        /// Mono not yet in Load): the HID events that come back through BeginInvoke reach the UI
+        /// thread. Usb_Comm is joined last, since it brings the bus up.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void Form1_Shown(object sender, EventArgs e)
         {
             Boot_Class.Boot_Set_References(USB_Command_Class, Hex_Data);
             Settings_Class.Device_Settigs_Set_References(USB_Command_Class);

@@ -101,7 +101,7 @@ namespace DalnoRel.Tests
 
         public void Dispose()
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 60; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(5);
