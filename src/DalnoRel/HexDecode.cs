@@ -393,7 +393,7 @@ namespace DalnoRel
 				    }
 
 				    // This checks the whole 16-byte slot, not just the record's own length.
-				    if((Total_Address + (16 - 1)) >= MCU_FLASH_APPLICATION_END_ADDRESS)
+				    if((Total_Address + (16 - 1)) > MCU_FLASH_APPLICATION_END_ADDRESS)
 				    {
 					    /* Error: data address above the allowable application region */
 					    return 8;

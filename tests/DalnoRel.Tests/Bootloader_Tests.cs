@@ -50,17 +50,18 @@ namespace DalnoRel.Tests
         }
 
         [Theory]
-        [InlineData(0x4100, 1)]     /* a wrong checksum */
-        [InlineData(0x3FF0, 0)]     /* data below 0x08004000 */
+        [InlineData(0x08004100, 1)]     /* a wrong checksum */
+        [InlineData(0x08003FF0, 0)]     /* data below 0x08004000 */
+        [InlineData(0x0801FFF4, 0)]     /* data past 0x0801FFFF */
         public void Bad_Line_Fails_The_Load(int address, int checksum_error)
         {
             Enter_Bootloader();
             Open_Hex(0x08004000, Image(16));
             Assert.True(form.bt_program.Enabled);
 
-            string line = Record(0, address, Image(32).Take(16).ToArray());
+            string line = Record(0, address & 0xFFFF, Image(32).Take(16).ToArray());
             int checksum = System.Convert.ToInt32(line.Substring(line.Length - 2), 16) + checksum_error;
-            Open_Hex(0x08004000, Image(16), line.Substring(0, line.Length - 2) + (checksum & 0xFF).ToString("X2"));
+            Open_Hex((uint)address & 0xFFFF0000, new byte[0], line.Substring(0, line.Length - 2) + (checksum & 0xFF).ToString("X2"));
 
             Assert.Equal("Firmware Load Status: File Not Loaded", form.lb_firmware.Text);
             Assert.False(form.bt_program.Enabled);
@@ -91,7 +92,7 @@ namespace DalnoRel.Tests
         public void Image_Up_To_The_Top_Of_The_Application_Area_Is_Programmed_Whole()
         {
             Enter_Bootloader();
-            byte[] image = Image(240);
+            byte[] image = Image(256);
             Open_Hex(0x0801FF00, image);
             form.bt_program.PerformClick();
 
