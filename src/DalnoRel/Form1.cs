@@ -54,10 +54,17 @@ namespace DalnoRel
             Append_Text(rtb_settings, text, color);
         }
 
+        /// <summary>
+        /// Each version reply from the application calls this, so controls that a refused text
+        /// command or a failed settings write left disabled come back with it.
+        /// </summary>
         public void USB_Plug()
         {
             gb_application.Enabled = true;
             gb_settings.Enabled = true;
+            Unblock_Interface();
+            bt_write_wifi.Enabled = true;
+            bt_write_host.Enabled = true;
         }
 
         public void USB_Unplug()

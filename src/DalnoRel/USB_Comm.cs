@@ -485,7 +485,8 @@ namespace DalnoRel
 
             // The length sent is the number of characters. With ASCIIEncoding each character
             // becomes one byte, and a non-ASCII character becomes '?'. More than 60 characters is
-            // refused, and the interface then stays blocked.
+            // refused, and the interface then stays blocked until the board's next version reply
+            // unblocks it through USB_Plug.
             USB_Put_Command(USB_OUT_AP_CMD_SEND_STRING, encoding.GetBytes(str), (byte)str.Length, 0);
         }
 

@@ -25,12 +25,24 @@ namespace DalnoRel.Tests
         }
 
         [Fact]
-        public void Text_Over_60_Characters_Is_Refused()
+        public void Controls_Left_Blocked_By_A_Refused_Text_Or_A_Failed_Write_Come_Back_After_Reset()
         {
             form.tb_command.Text = new string('x', 61);
             form.bt_send.PerformClick();
-
             Assert.Contains("Exeption Too Long USB Packet!\n", form.rtb_log.Text);
+
+            form.bt_write_host.PerformClick();
+            form.Settings_Class.Settings_Xfer_Callback(false);
+            Assert.Equal("Settings Xfer FAILED", form.lb_status_host.Text);
+
+            form.bt_reset_app.PerformClick();
+            Wait_For(() => form.lb_fw_version.Text == "");
+            Wait_For(() => form.lb_fw_version.Text != "");
+            Assert.True(form.bt_write_wifi.Enabled && form.bt_write_host.Enabled);
+
+            form.tb_command.Text = "led off";
+            form.bt_send.PerformClick();
+            Wait_For(() => form.rtb_log.Text.Contains("\nled off\n"));
         }
 
         [Fact]
