@@ -363,7 +363,7 @@ namespace DalnoRel
             }
 
             if (current_wifi_host_type == HOSTNAME_TYPE_IP) {
-                Visual.Print_Settings("WLAN_HOST: IP-" + current_wifi_ip_host[3] + "." + current_wifi_ip_host[2] + "." + current_wifi_ip_host[1] + "." + current_wifi_ip_host[0], System.Drawing.Color.Black);
+                Visual.Print_Settings("WLAN_HOST: IP-" + Settings_Get_Hostname(), System.Drawing.Color.Black);
             }
             else {
                 Visual.Print_Settings("WLAN_HOST: DOMAIN-" + current_wifi_domain_host, System.Drawing.Color.Black);
@@ -391,9 +391,12 @@ namespace DalnoRel
                 return current_wifi_domain_host;
             }
 
-            // For an IP host a fixed placeholder is returned, not the stored address.
-            return "1.1.1.1"; // return something to avoid error
+            return current_wifi_ip_host[3] + "." + current_wifi_ip_host[2] + "." + current_wifi_ip_host[1] + "." + current_wifi_ip_host[0];
 
+        } /* end method */
+
+        public bool Settings_Get_Host_Ip_On() {
+            return current_wifi_host_type == HOSTNAME_TYPE_IP;
         } /* end method */
 
         public string Settings_Get_Port() {

@@ -118,6 +118,11 @@ namespace DalnoRel
             tb_ssid.Text = Settings_Class.Settings_Get_WiFi_Network_SSID();
             tb_host.Text = Settings_Class.Settings_Get_Hostname();
             tb_port.Text = Settings_Class.Settings_Get_Port();
+
+            if (Settings_Class.Settings_Get_Host_Ip_On())
+                rb_host_ip.Checked = true;
+            else
+                rb_host_domain.Checked = true;
         }
 
         public void Settings_Xfer_Done()

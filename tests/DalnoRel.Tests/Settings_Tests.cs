@@ -72,6 +72,14 @@ namespace DalnoRel.Tests
             form.tb_port.Text = "8080";
             Write(form.bt_write_host);
 
+            form.rb_host_domain.Checked = true;
+            Read_Back(form.bt_load);
+            Assert.EndsWith("WLAN_HOST: IP-127.10.20.30\nWLAN_PORT: 8080\n", form.rtb_settings.Text);
+            Assert.True(form.rb_host_ip.Checked);
+            Assert.Equal("127.10.20.30", form.tb_host.Text);
+            Assert.Equal("8080", form.tb_port.Text);
+
+            Write(form.bt_write_host);
             Read_Back(form.bt_load);
             Assert.EndsWith("WLAN_HOST: IP-127.10.20.30\nWLAN_PORT: 8080\n", form.rtb_settings.Text);
         }
