@@ -29,8 +29,8 @@ public class EmbeddedAssembly {
             stm.Read(ba, 0, (int)stm.Length);
             try {
                 asm = Assembly.Load(ba);
-                // Dictionary.Add throws if the same assembly is loaded twice.
-                dic.Add(asm.FullName, asm);
+                // A second load of the same assembly replaces the first entry.
+                dic[asm.FullName] = asm;
                 return;
             }
             catch {
@@ -57,7 +57,7 @@ public class EmbeddedAssembly {
                         File.WriteAllBytes(tempAssemblyPath, ba);
 
                     asm = Assembly.LoadFile(tempAssemblyPath);
-                    dic.Add(asm.FullName, asm);
+                    dic[asm.FullName] = asm;
                 }
             }
         }

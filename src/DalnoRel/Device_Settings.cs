@@ -124,10 +124,10 @@ namespace DalnoRel
         } /* end method */
 
         public void Settings_Set_Host_Ip(string hot_ip, string new_port) {
-            // Int32.Parse throws on text that is not a number. Negative values pass this check but
-            // make UInt16.Parse throw later.
-            int port_test = Int32.Parse(new_port);
-            if (port_test > 0xFFFF) {
+            // A port that is not a number from 0 to 65535 is dropped like the other invalid input,
+            // before any value is changed.
+            int port_test;
+            if (!Int32.TryParse(new_port, out port_test) || port_test < 0 || port_test > 0xFFFF) {
                 return;
             }
 
@@ -150,8 +150,8 @@ namespace DalnoRel
         } /* end method */
 
         public void Settings_Set_Host_Domain(string host_name, string new_port) {
-            int port_test = Int32.Parse(new_port);
-            if (port_test > 0xFFFF) {
+            int port_test;
+            if (!Int32.TryParse(new_port, out port_test) || port_test < 0 || port_test > 0xFFFF) {
                 return;
             }
 
@@ -163,9 +163,8 @@ namespace DalnoRel
 
             new_wifi_domain_host = host_name;
 
-            // This is the character count, not the UTF-8 byte count. They differ for non-ASCII
-            // names, and names longer than 255 characters are truncated by the byte cast.
-            new_wifi_host_len = (byte)(host_name.Length);
+            // The UTF-8 byte count, since the name is sent as UTF-8 bytes.
+            new_wifi_host_len = (byte)(Encoding.UTF8.GetByteCount(host_name));
 
             new_wifi_port = UInt16.Parse(new_port);
         } /* end method */
@@ -315,7 +314,7 @@ namespace DalnoRel
                 // noted for new_wifi_ip_host.
                 Array.Copy(data, 4, current_wifi_ip_host, 0, 4);
                 /* Update as read */
-                new_wifi_ip_host = current_wifi_ip_host;
+                new_wifi_ip_host = (byte[])current_wifi_ip_host.Clone();
             }
         } /* end method */
 

@@ -192,12 +192,12 @@ namespace DalnoRel
 
                                     if (HexLineType == 0)
                                     {
-                                        // A data line always copies 16 bytes. Bytes past the
-                                        // record's length keep the 0xFF fill from ProcessHexLine.
-                                        // The offset is relative to the flash base, so
+                                        // A data line copies only the record's own bytes, so a
+                                        // short record cannot blank bytes that another record
+                                        // loaded. The offset is relative to the flash base, so
                                         // Total_Address must already lie within flash, and
                                         // ProcessHexLine checks this.
-                                        Array.Copy(Program_Data, 0, memory_mirror, (int) (Total_Address - MCU_FLASH_BASE_ADDRESS), 16);
+                                        Array.Copy(Program_Data, 0, memory_mirror, (int) (Total_Address - MCU_FLASH_BASE_ADDRESS), Program_Data.Length);
                                     }
                                     else if (HexLineType == 1)
                                     {
@@ -266,8 +266,7 @@ namespace DalnoRel
 	    {
 		    Total_Address = 0;
 
-            // Unused bytes stay 0xFF, so copying all 16 bytes of a short record leaves that flash
-            // looking erased.
+            // A data record's buffer is cut to its own length before it is returned.
             Program_Data = new Byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
 		
 		    ASCIIEncoding encoding = new ASCIIEncoding();
@@ -392,12 +391,12 @@ namespace DalnoRel
 					    return 7;
 				    }
 
-				    // This checks the whole 16-byte slot, not just the record's own length.
-				    if((Total_Address + (16 - 1)) > MCU_FLASH_APPLICATION_END_ADDRESS)
+				    if((Total_Address + Program_Hex_Data_Length - 1) > MCU_FLASH_APPLICATION_END_ADDRESS)
 				    {
 					    /* Error: data address above the allowable application region */
 					    return 8;
 				    }
+				    Array.Resize(ref Program_Data, Program_Hex_Data_Length);
 				    return 0;
 
 			    case 0x01: /* End of file */

@@ -93,7 +93,8 @@ namespace DalnoRel.Tests
         {
             Enter_Bootloader();
             byte[] image = Image(256);
-            Open_Hex(0x0801FF00, image);
+            /* The last 16 bytes as two short records, the upper one first. */
+            Open_Hex(0x0801FF00, image.Take(240).ToArray(), Record(0, 0xFFF8, image.Skip(248).ToArray()), Record(0, 0xFFF0, image.Skip(240).Take(8).ToArray()));
             form.bt_program.PerformClick();
 
             Wait_For(() => form.lb_firmware.Text == PROGRAMMED);

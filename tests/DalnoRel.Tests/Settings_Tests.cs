@@ -97,6 +97,9 @@ namespace DalnoRel.Tests
             form.tb_host.Text = "300.1.2.3";
             form.tb_port.Text = "8080";
             Write(form.bt_write_host);
+            form.tb_host.Text = "127.0.0.9";
+            form.tb_port.Text = "";
+            Write(form.bt_write_host);
 
             Read_Back(form.bt_load);
             Assert.EndsWith(DEFAULTS, form.rtb_settings.Text);
