@@ -111,11 +111,11 @@ namespace DalnoRel
 
             new_wifi_conn_type = WIFI_CONN_TYPE_MANUAL_CONFIG;
             new_wifi_ssid = ssid;
-            new_wifi_ssid_len = (byte)(ssid.Length);
+            new_wifi_ssid_len = (byte)(Encoding.UTF8.GetByteCount(ssid));
             new_wifi_pass_type = pass_type;
             if (new_wifi_pass_type != 0) {
                 new_wifi_pass = pass;
-                new_wifi_pass_len = (byte)(pass.Length);
+                new_wifi_pass_len = (byte)(Encoding.UTF8.GetByteCount(pass));
             }
             else {
                 new_wifi_pass = null;
