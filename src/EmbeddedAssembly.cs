@@ -37,23 +37,21 @@ public class EmbeddedAssembly {
                 using (var sha1 = new SHA1CryptoServiceProvider()) {
                     var currentAssemblyHash = BitConverter.ToString(sha1.ComputeHash(ba)).Replace("-", string.Empty);
                     var tempAssemblyPath = Path.GetTempPath() + fileName;
-                    bool needFileUpdate = false;
+                    bool fileIsCurrent = false;
 
                     if (File.Exists(tempAssemblyPath)) {
                         byte[] bb = File.ReadAllBytes(tempAssemblyPath);
                         string fileHash = BitConverter.ToString(sha1.ComputeHash(bb)).Replace("-", string.Empty);
 
-                        // Despite its name, true here means the temp file already matches, so the
-                        // rewrite is skipped.
                         if (fileHash == currentAssemblyHash)
-                            needFileUpdate = true;
+                            fileIsCurrent = true;
                         else
-                            needFileUpdate = false;
+                            fileIsCurrent = false;
                     }
                     else
-                        needFileUpdate = false;
+                        fileIsCurrent = false;
 
-                    if (!needFileUpdate)
+                    if (!fileIsCurrent)
                         File.WriteAllBytes(tempAssemblyPath, ba);
 
                     asm = Assembly.LoadFile(tempAssemblyPath);

@@ -123,7 +123,7 @@ namespace DalnoRel
             }
         } /* end method */
 
-        public void Settings_Set_Host_Ip(string hot_ip, string new_port) {
+        public void Settings_Set_Host_Ip(string host_ip, string new_port) {
             // A port that is not a number from 0 to 65535 is dropped like the other invalid input,
             // before any value is changed.
             int port_test;
@@ -131,13 +131,13 @@ namespace DalnoRel
                 return;
             }
 
-            if (!IsIPv4(hot_ip)) {
+            if (!IsIPv4(host_ip)) {
                 return;
             }
 
             new_wifi_host_type = HOSTNAME_TYPE_IP;
 
-            IPAddress temp_ip = IPAddress.Parse(hot_ip);
+            IPAddress temp_ip = IPAddress.Parse(host_ip);
 
             new_wifi_ip_host[0] = temp_ip.GetAddressBytes()[3];
             new_wifi_ip_host[1] = temp_ip.GetAddressBytes()[2];

@@ -97,21 +97,21 @@ namespace DalnoRel
 			    return 0xFF;
 		    }
 
-		    uint data_round;
+		    uint flash_address;
 		
 		    // This branch handles the tail, where a full chunk would run past the end of the
 		    // mirror. It sends what is left and moves current_read_address to the end.
 		    if((current_read_address + length) > (MCU_FLASH_SIZE -1))
 		    {
 			    Console.WriteLine("Warning: Flash End Reched");
-			    data_round = (current_read_address + MCU_FLASH_BASE_ADDRESS);
+			    flash_address = (current_read_address + MCU_FLASH_BASE_ADDRESS);
 		
 			    program_data[0] = (byte)((MCU_FLASH_SIZE - current_read_address) / 4);
 		
-			    program_data[1] =  (byte)(data_round);
-			    program_data[2] =  (byte)(data_round >> 8);
-			    program_data[3] =  (byte)(data_round >> 16);
-			    program_data[4] =  (byte)(data_round >> 24);
+			    program_data[1] =  (byte)(flash_address);
+			    program_data[2] =  (byte)(flash_address >> 8);
+			    program_data[3] =  (byte)(flash_address >> 16);
+			    program_data[4] =  (byte)(flash_address >> 24);
 
                 Array.Copy(memory_mirror, current_read_address, program_data, 5, (int) (MCU_FLASH_SIZE - current_read_address));
 			    current_read_address = MCU_FLASH_SIZE;
@@ -121,16 +121,16 @@ namespace DalnoRel
 			    return (byte)(program_data[0] * 4 + 5);
 		    }
 		
-		    data_round = (current_read_address + MCU_FLASH_BASE_ADDRESS);
+		    flash_address = (current_read_address + MCU_FLASH_BASE_ADDRESS);
 		
 		    // The length is meant to be a multiple of 4, because the count sent is in 32-bit
 		    // words. A length of 16 gives 4.
 		    program_data[0] = (byte)(length / 4);
 
-		    program_data[1] = (byte)(data_round);
-		    program_data[2] = (byte)(data_round >> 8);
-		    program_data[3] = (byte)(data_round >> 16);
-            program_data[4] = (byte)(data_round >> 24);
+		    program_data[1] = (byte)(flash_address);
+		    program_data[2] = (byte)(flash_address >> 8);
+		    program_data[3] = (byte)(flash_address >> 16);
+            program_data[4] = (byte)(flash_address >> 24);
 
             Array.Copy(memory_mirror, current_read_address, program_data, 5, length);
 
