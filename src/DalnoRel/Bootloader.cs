@@ -153,7 +153,7 @@ namespace DalnoRel
                     if (update_process_active) {
                         /* Get 60 bytes of frame information and put as a 52 bytes length */
                         byte length = 52;
-                        byte[] data_packet = new byte[60];
+                        byte[] data_packet;
                         // The decoder returns 0 on a read failure, 0xFF at end of data, and
                         // otherwise the byte count to send.
                         byte return_length = Hex_Data.Get_Data_Pack(out data_packet, length);

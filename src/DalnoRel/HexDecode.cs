@@ -117,7 +117,7 @@ namespace DalnoRel
 			    current_read_address = MCU_FLASH_SIZE;
 			    // 114688 is 128 KB minus the 16 KB boot region, which is the size of the
 			    // application area. For example, an offset of 0x4000 + 57344 gives 50 %.
-			    Visual.pb_loadprogress.Value = (int) (((uint) (current_read_address - MCU_BOOT_REGION_SIZE) * (uint) 100) / (uint) 114688);
+			    Visual.pb_loadprogress.Value = (int)((current_read_address - MCU_BOOT_REGION_SIZE) * 100 / 114688);
 			    return (byte)(program_data[0] * 4 + 5);
 		    }
 		
@@ -137,7 +137,7 @@ namespace DalnoRel
 		    // This moves past the data just sent. The next call starts here and then skips any
 		    // blank words that follow.
 		    current_read_address += length;
-            Visual.pb_loadprogress.Value = (int)(((uint)(current_read_address - MCU_BOOT_REGION_SIZE) * (uint)100) / (uint)114688);
+            Visual.pb_loadprogress.Value = (int)((current_read_address - MCU_BOOT_REGION_SIZE) * 100 / 114688);
 		    return (byte)(length + 5);
 	    }
 	
@@ -377,7 +377,7 @@ namespace DalnoRel
 		    {
 			    case 0x00: /* Data program records */
 				    // Example: extended address 0x0800 with offset 0x4000 gives 0x08004000.
-				    Total_Address = (uint)((Extended_Address << 16) + Address_Offset);
+				    Total_Address = (Extended_Address << 16) + Address_Offset;
 				
 				    if((Program_Hex_Data_Length % 4) != 0)
 				    {

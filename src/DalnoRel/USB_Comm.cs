@@ -540,7 +540,7 @@ namespace DalnoRel
         public void Send_Wlan_Host(byte host_type, Byte[] host, byte host_len)
         {
             Byte[] data = new Byte[60];
-            data[0] = (byte)host_type;
+            data[0] = host_type;
 
             data[1] = host_len;
 
